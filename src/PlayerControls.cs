@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("Input/PlayerControls")]
+public class PlayerControls : PlayerControlsBase
+{
+}
