@@ -204,11 +204,11 @@ public class UISlidingMenu : MonoBehaviour
                 break;
 
             case SlidingDirection.Up:
-                extended = menuBG.transform.localScale.y < startingWidth;
+                extended = menuBG.transform.localScale.y > startingHeight;
                 break;
 
             case SlidingDirection.Down:
-                extended = menuBG.transform.localScale.y > -startingWidth;
+                extended = menuBG.transform.localScale.y < -startingHeight;
                 break;
         }
         return extended;

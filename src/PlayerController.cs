@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerController : MonoBehaviour {
+	public enum PlayerBody {
+		Normal,
+		Stretch
+	}
+}

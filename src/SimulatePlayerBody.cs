@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SimulatePlayerBody : MonoBehaviour {
+	//***** MEMBER VARIABLES
+	public PlayerController.PlayerBody pBody;
+}
