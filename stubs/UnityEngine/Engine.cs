@@ -19,6 +19,7 @@ namespace UnityEngine
 	{
 		internal const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal static int mFrame;
+		static bool mInFrame;
 		internal static List<Component> mStarts = new List<Component>(), mBatch;
 		internal static List<Coroutine> mRoutines = new List<Coroutine>();
 		internal static List<GameObject> mDoomed = new List<GameObject>();
@@ -30,6 +31,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			mInFrame = true;
 			foreach (Component c in mStarts.ToArray())
 			{
 				if (!c.gameObject.activeInHierarchy) continue;
@@ -51,6 +53,7 @@ namespace UnityEngine
 			}
 			mLast = new Dictionary<string, float>(mInput);
 			++mFrame;
+			mInFrame = false;
 		}
 
 		public static void SetInput(string name, float value) { mInput[name] = value; }
@@ -136,7 +139,8 @@ namespace UnityEngine
 			try { r.mDone = !r.mRoutine.MoveNext(); }
 			catch (Exception e) { r.mDone = true; Debug.Log(e); }
 			WaitForSeconds wait = r.mDone ? null : r.mRoutine.Current as WaitForSeconds;
-			r.mFrame = mFrame;
+			// Yielded between frames (a host's or a test's call), it resumes in the coming frame.
+			r.mFrame = mInFrame ? mFrame : mFrame - 1;
 			r.mUntil = wait == null ? 0f : Time.time + wait.mSeconds;
 		}
 
