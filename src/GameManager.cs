@@ -1,6 +1,5 @@
 using UnityEngine;
 
-[AddComponentMenu("Managers/GameManager")]
 public class GameManager : GMBase {
 	public enum PlayerMood {
 		Angry,

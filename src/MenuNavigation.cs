@@ -1,6 +1,5 @@
 using UnityEngine;
 
-[AddComponentMenu("UI/MenuNavigation")]
 public class MenuNavigation : MonoBehaviour {
 	//***** MEMBER VARIABLES
 	public bool canUse;
