@@ -138,8 +138,7 @@ public static class Host
 		float[,] rooms = { { 0f, 0f }, { 10f, 0f }, { 10f, 10f } };
 		for (int i = 0; i < 3; ++i)
 		{
-			Node node = Add<Node>("Room" + (i + 1), root);
-			node.transform.localPosition = new Vector3(rooms[i, 0], 0f, rooms[i, 1]);
+			Node node = Make("Room" + (i + 1), root, rooms[i, 0], 0f, rooms[i, 1]).AddComponent<Node>();
 			for (int side = 0; side < 4; ++side)
 				node.doors[side] = Make(((Node.DoorSide)side).ToString(), node.gameObject);
 			if (i == 0) camera.CurrentNode = node.gameObject;
