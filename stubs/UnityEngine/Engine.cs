@@ -40,7 +40,7 @@ namespace UnityEngine
 				if (routine != null) Run((MonoBehaviour)c, routine);
 			}
 			foreach (GameObject go in Objects.ToArray())
-				if (go.activeInHierarchy && !go.mDestroyed)
+				if (go.activeInHierarchy)
 					foreach (Component c in go.mComponents.ToArray()) if (c is MonoBehaviour) Call(c, "Update");
 			foreach (Coroutine r in mRoutines.ToArray())
 				if (!r.mDone && r.mFrame < mFrame && Time.time >= r.mUntil) Resume(r);
@@ -98,9 +98,9 @@ namespace UnityEngine
 		internal static GameObject Clone(GameObject original, Transform parent)
 		{
 			GameObject go = new GameObject(original.name) { mActive = original.mActive };
+			go.transform.parent = parent;
 			go.transform.localPosition = original.transform.localPosition;
 			go.transform.localScale = original.transform.localScale;
-			if (parent != null) { go.transform.mParent = parent; parent.mChildren.Add(go.transform); }
 			foreach (Component c in original.mComponents)
 			{
 				Component copy = go.Add(c.GetType());
