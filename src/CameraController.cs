@@ -139,8 +139,8 @@ public class CameraController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Throws if no current node is set. An unknown name leaves mNextNode unchanged; with duplicate
-	/// names the last match wins.
+	/// Throws if no current node is set. An unknown name starts no move; with duplicate names the
+	/// last match wins.
 	/// </summary>
 	public void MoveToNode(string node) {
 		if(node == mCurrentNode.name) {
@@ -152,6 +152,7 @@ public class CameraController : MonoBehaviour {
 				mNextNode = mNodes[i];
 			} 
 		}
+		if (mNextNode == null || mNextNode.name != node) return;
 		mMovingState = MovingState.Moving;
 	}
 

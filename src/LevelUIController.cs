@@ -351,12 +351,15 @@ public class LevelUIController : MonoBehaviour
     /// </summary>
     void ToggleMoodBG()
     {
+        // Keeps the trigger's state in step, so the trigger can open the menu again once this closes it.
+        moodState = !moodSlider.IsExtended;
         moodSlider.EndWidth = (mMoods.Count - 1) * 2.5f + ((mMoods.Count - 1) * objectOffset);
         moodSlider.ToggleMenu(this, "LoadMoodIcons", "RemoveMoodIcons");
     }
 
     void TogglePlayerBodyBG()
     {
+        pBodyState = !playerSlider.IsExtended;
         playerSlider.EndWidth = (mBodies.Count - 1) * 2.5f + ((mBodies.Count - 1) * objectOffset);
         playerSlider.ToggleMenu(this, "LoadPlayerBodies", "RemovePlayerBodies");
     }
@@ -371,12 +374,11 @@ public class LevelUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Alternates the new mood's colour with the colour read at the start, three times at 0.25 s
-    /// steps, and ends on the saved colour after 1.5 s. An unknown name flashes white.
+    /// Alternates the new mood's colour with the colour of the mood in use, three times at 0.25 s
+    /// steps, and ends on the mood in use's colour after 1.5 s. An unknown name flashes white.
     /// </summary>
     IEnumerator FlashNewMood(string item)
     {
-        Color mColour = currentMood.color;
         Color newMood = Color.white;
 
         switch (item)
@@ -402,19 +404,19 @@ public class LevelUIController : MonoBehaviour
         currentMood.SetColor(newMood);
 
         yield return new WaitForSeconds(.25f);
-        currentMood.SetColor(mColour);
+        currentMood.SetColor(GameManager.Instance.GetMoodColour(GameManager.Instance.playerMood));
 
         yield return new WaitForSeconds(.25f);
         currentMood.SetColor(newMood);
 
         yield return new WaitForSeconds(.25f);
-        currentMood.SetColor(mColour);
+        currentMood.SetColor(GameManager.Instance.GetMoodColour(GameManager.Instance.playerMood));
 
         yield return new WaitForSeconds(.25f);
         currentMood.SetColor(newMood);
 
         yield return new WaitForSeconds(.25f);
-        currentMood.SetColor(mColour);
+        currentMood.SetColor(GameManager.Instance.GetMoodColour(GameManager.Instance.playerMood));
     }
 
 #region Bodies

@@ -73,6 +73,10 @@ public class LevelTests : GameTest
 		Assert.True(alongX > 0);
 		Assert.Equal(10f, path[alongX].z);
 		Assert.Equal(new Vector3(10f, 26f, 10f), path[path.Count - 1]);
+		// An unknown node starts no move.
+		Run("send _CameraController MoveToNode Nowhere", "wait 0.1");
+		Assert.True(CameraController.Instance.IsDoneMoving());
+		Assert.Equal(new Vector3(10f, 26f, 10f), Eye);
 	}
 
 	[Fact]

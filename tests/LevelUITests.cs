@@ -43,12 +43,15 @@ public class LevelUITests : GameTest
 		Assert.Contains("Mood already set to Sad", Log.ToString());
 		Assert.Equal(GameManager.PlayerMood.Sad, Mood);
 		Assert.Equal(new[] { "HappyIcon(Clone)" }, Children("MoodBG"));
-		// The message form applies the mood, then closes the open menu.
+		// The message form applies the mood, then closes the open menu; a full pull opens it again.
+		Run("hold LT 0.5");
 		Find("LevelUI").SendMessage("UseItem", new object[] { "Happy" });
 		Run("wait 0.5");
 		Assert.Equal(GameManager.PlayerMood.Happy, Mood);
 		Assert.False(Get<UISlidingMenu>("MoodMenu").IsExtended);
 		Assert.Equal(1f, Scale("MoodBG").x);
+		Run("hold LT", "wait 0.5");
+		Assert.True(Get<UISlidingMenu>("MoodMenu").IsExtended);
 	}
 
 	[Fact]
@@ -99,6 +102,14 @@ public class LevelUITests : GameTest
 		Run("release RT", "wait 0.5");
 		Assert.Equal(1f, Scale("BodyBG").x);
 		Assert.Empty(Children("BodyBG"));
+		// The message form switches the body and closes the menu; a full pull opens it again.
+		Run("hold RT", "wait 0.5", "hold RT 0.5");
+		Find("LevelUI").SendMessage("UsePlayerBody", new object[] { "Stretch" });
+		Run("wait 0.5");
+		Assert.Equal(PlayerController.PlayerBody.Stretch, player.pBody);
+		Assert.False(Get<UISlidingMenu>("BodyMenu").IsExtended);
+		Run("hold RT", "wait 0.5");
+		Assert.True(Get<UISlidingMenu>("BodyMenu").IsExtended);
 	}
 
 	class Probe : MonoBehaviour
