@@ -15,12 +15,12 @@ public class CameraController : MonoBehaviour {
 	List<GameObject> mNodes = new List<GameObject>();
 	MovingState mMovingState = MovingState.Done;
 	float moveX = 0;
-	float moveY = 0;
-	float cameraPosZ = 0;
+	float moveZ = 0;
+	float cameraHeight = 0;
 	Vector3 startPos = Vector3.zero;
 	Vector3 endPos = Vector3.zero;
 	float magX = 0;
-	float magY = 0;
+	float magZ = 0;
 	bool checkedMag = false;
 
 	enum MovingState {
@@ -82,10 +82,9 @@ public class CameraController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Despite the name this returns the local Y (height), which Start keeps fixed as the travel
-	/// height.
+	/// The camera's local Y, which Start keeps fixed as the travel height.
 	/// </summary>
-	public float CamZ {
+	public float CamHeight {
 		get {
 			return cam.transform.localPosition.y;
 		}
@@ -100,7 +99,7 @@ public class CameraController : MonoBehaviour {
 	}
 
 	void Start() {
-		cameraPosZ = CamZ;
+		cameraHeight = CamHeight;
 	}
 
 	// Update is called once per frame
@@ -111,10 +110,10 @@ public class CameraController : MonoBehaviour {
 			case Direction.None:
 			break;
 			case Direction.North:
-				moveY += 1;
+				moveZ += 1;
 			break;
 			case Direction.South:
-				moveY -= 1;
+				moveZ -= 1;
 			break;
 			case Direction.East:
 				moveX += 1;
@@ -188,20 +187,20 @@ public class CameraController : MonoBehaviour {
 			startPos = mCurrentNode.transform.position;
 			endPos = mNextNode.transform.position;
 			moveX = startPos.x;
-			moveY = startPos.z;
+			moveZ = startPos.z;
 			magX = endPos.x - startPos.x;
-			magY = endPos.z - startPos.z;
+			magZ = endPos.z - startPos.z;
 			checkedMag = true;
 		}
 		// Arrival snaps exactly to the target, since steps of one unit can overshoot.
 		if (StopCamera()) {
 			moveX = endPos.x;
-			moveY = endPos.z;
+			moveZ = endPos.z;
 			mDirection = Direction.None;
 			mMovingState = MovingState.Done;
 			mCurrentNode = mNextNode;
 			checkedMag = false;
-			cam.transform.localPosition = new Vector3(moveX, cameraPosZ, moveY); 
+			cam.transform.localPosition = new Vector3(moveX, cameraHeight, moveZ); 
 		}
 		else {
 			if (magX != 0) {
@@ -214,8 +213,8 @@ public class CameraController : MonoBehaviour {
 			}
 			// When both axes differ, Z is chosen here and the coroutine below takes over the
 			// ordering.
-			if (magY != 0) {
-				if (magY > 0) {
+			if (magZ != 0) {
+				if (magZ > 0) {
 					mDirection = Direction.North;
 				}
 				else {
@@ -225,21 +224,21 @@ public class CameraController : MonoBehaviour {
 
 			// This runs on every frame of the move, so another coroutine starts each frame until
 			// arrival.
-			if (magX != 0 && magY != 0) {
-				if (magX > 0 && magY > 0) {
+			if (magX != 0 && magZ != 0) {
+				if (magX > 0 && magZ > 0) {
 					StartCoroutine(MoveSquareDiagonal(Direction.North,Direction.East));
 				}
-				else if (magX < 0 && magY > 0) {
+				else if (magX < 0 && magZ > 0) {
 					StartCoroutine(MoveSquareDiagonal(Direction.North,Direction.West));
 				}
-				else if (magX > 0 && magY < 0) {
+				else if (magX > 0 && magZ < 0) {
 					StartCoroutine(MoveSquareDiagonal(Direction.South,Direction.East));
 				}
-				else if (magX < 0 && magY < 0) {
+				else if (magX < 0 && magZ < 0) {
 					StartCoroutine(MoveSquareDiagonal(Direction.South,Direction.West));
 				}
 			}
-			cam.transform.localPosition = new Vector3(moveX, cameraPosZ, moveY); 
+			cam.transform.localPosition = new Vector3(moveX, cameraHeight, moveZ); 
 		}
 	}
 
