@@ -125,7 +125,7 @@ public class UISlidingMenu : MonoBehaviour
     //Show menu
     IEnumerator ShowBG(MonoBehaviour script, string method)
     {
-        while (GetExtended())
+        while (NotYetExtended())
         {
             // extending is set only inside the loop, so a menu already at full size never reports
             // extending.
@@ -149,7 +149,7 @@ public class UISlidingMenu : MonoBehaviour
         // background closes.
         if(script != null && method != string.Empty) script.SendMessage(method);
 
-        while (GetClosed())
+        while (NotYetClosed())
         {
             extending = true;
             menuBG.transform.localScale -= GetScaleSpeed();
@@ -165,53 +165,53 @@ public class UISlidingMenu : MonoBehaviour
     #endregion
 
     #region Helpers
-    bool GetExtended()
+    bool NotYetExtended()
     {
-        bool extended = false;
+        bool notYet = false;
         switch (direction)
         {
             case SlidingDirection.Right:
-                extended = menuBG.transform.localScale.x < endWidth;
+                notYet = menuBG.transform.localScale.x < endWidth;
                 break;
 
             case SlidingDirection.Left:
-                extended = menuBG.transform.localScale.x < endWidth;
+                notYet = menuBG.transform.localScale.x < endWidth;
                 break;
 
             case SlidingDirection.Up:
-                extended = menuBG.transform.localScale.y < endWidth;
+                notYet = menuBG.transform.localScale.y < endWidth;
                 break;
 
             case SlidingDirection.Down:
                 // Down grows a negative y scale, so it is compared against -endWidth.
-                extended = menuBG.transform.localScale.y > -endWidth;
+                notYet = menuBG.transform.localScale.y > -endWidth;
                 break;
         }
-        return extended;
+        return notYet;
     }
 
-    bool GetClosed()
+    bool NotYetClosed()
     {
-        bool extended = false;
+        bool notYet = false;
         switch (direction)
         {
             case SlidingDirection.Right:
-                extended = menuBG.transform.localScale.x > startingWidth;
+                notYet = menuBG.transform.localScale.x > startingWidth;
                 break;
 
             case SlidingDirection.Left:
-                extended = menuBG.transform.localScale.x > startingWidth;
+                notYet = menuBG.transform.localScale.x > startingWidth;
                 break;
 
             case SlidingDirection.Up:
-                extended = menuBG.transform.localScale.y > startingHeight;
+                notYet = menuBG.transform.localScale.y > startingHeight;
                 break;
 
             case SlidingDirection.Down:
-                extended = menuBG.transform.localScale.y < -startingHeight;
+                notYet = menuBG.transform.localScale.y < -startingHeight;
                 break;
         }
-        return extended;
+        return notYet;
     }
 
     Vector3 GetStartScale()
