@@ -479,14 +479,14 @@ public class LevelUIController : MonoBehaviour
     /// Icon i sits at x = direction * (i * size + i * offset + 3.2). With size 2.5 the second icon
     /// is at 2.5 + 1.1 + 3.2 = 6.8. Index i counts mTemp, so a skipped empty entry leaves a gap.
     /// </summary>
-    void Load(List<string> mTemp, List<GameObject> mList, string sPath, UISlidingMenu slidingMenu ,float direction)
+    void Load(List<string> mTemp, List<GameObject> mList, string nameSuffix, UISlidingMenu slidingMenu ,float direction)
     {
         for (int i = 0; i < mTemp.Count; ++i)
         {
             if (mTemp[i] != string.Empty)
             {
                 //Load Icon Prefab
-                GameObject mIcon = Instantiate(ObjectManager.LoadResource("Prefabs/Moods/", mTemp[i] + sPath)) as GameObject;
+                GameObject mIcon = Instantiate(ObjectManager.LoadResource("Prefabs/Moods/", mTemp[i] + nameSuffix)) as GameObject;
 
                 if (mIcon != null)
                 {
